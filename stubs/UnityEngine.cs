@@ -182,7 +182,7 @@ namespace UnityEngine
 				return action ();
 			} catch (Exception e) {
 				e = e is TargetInvocationException ? e.InnerException : e;
-				mOut.WriteLine (e.GetType ().Name + ": " + e.Message + "\n  " + e.StackTrace?.Split ('\n') [0].Trim ());
+				mOut.WriteLine (e.GetType ().Name + ": " + e.Message + "\n  " + e.StackTrace?.Split ('\n').Select (l => l.Trim ()).FirstOrDefault (l => !l.StartsWith ("at System.")));
 				return false;
 			}
 		}
@@ -298,6 +298,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T> () => mComponents.OfType<T> ().FirstOrDefault ();
+		public T[] GetComponents<T> () => mComponents.OfType<T> ().ToArray ();
 
 		public T AddComponent<T> () where T : Component => (T)AddComponent (typeof (T));
 
