@@ -207,6 +207,10 @@ public static class Host {
 	static T Script<T> (GameObject go = null) where T : MonoBehaviour {
 		var script = (go ?? new GameObject (typeof (T).Name)).AddComponent<T> ();
 		foreach (var field in typeof (T).GetFields (BindingFlags.Public | BindingFlags.Instance)) {
+			// Unity keeps a script's public strings as empty ones.
+			if (field.FieldType == typeof (string) && field.GetValue (script) == null) {
+				field.SetValue (script, "");
+			}
 			var type = field.FieldType.IsArray ? field.FieldType.GetElementType () : field.FieldType;
 			if (field.GetValue (script) == null && (type == typeof (GameObject) || type.IsSubclassOf (typeof (Component)) || type == typeof (Texture))) {
 				field.SetValue (script, Placeholder (field.FieldType, field.Name, field.Name, script.transform));
