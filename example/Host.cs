@@ -38,13 +38,14 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// Loads the Menu scene and runs its first frame.
+	/// Loads the Menu scene and runs its first frames, up to the first screen.
 	/// </summary>
 	public static void Start () {
 		Application.version = "1.0";
 		SceneManager.LoadScene (0);
-		Engine.Frame ();
-		Engine.Frame ();
+		for (int i = 0; i < 3; i++) {
+			Engine.Frame ();
+		}
 	}
 
 	/// <summary>

@@ -37,7 +37,7 @@ public class MenuTests : Player {
 	public void CurrencyLabelsShowTheSavedTotalsAndFollowChanges () {
 		PlayerPrefs.SetInt ("TotalCoins", 700);
 		PlayerPrefs.SetInt ("TotalDiamonds", 9);
-		Restart ();
+		Host.Start ();
 		Assert.Equal ("700", Label ("mDisplayCoins0").text);
 		Assert.Equal ("9", Label ("mDisplayDiamonds0").text);
 		GameData.SetTotalDiamonds (4);
@@ -90,7 +90,7 @@ public class MenuTests : Player {
 		Assert.Equal (0, AudioListener.volume);
 		Assert.Equal ("MusicOffGUI", Find ("MusicIconObj").GetComponent<RawImage> ().texture.name);
 		Assert.Equal ("SoundOffGUI", Find ("SoundIconObj").GetComponent<RawImage> ().texture.name);
-		Restart ();
+		Host.Start ();
 		Assert.Equal (0, Find ("MusicSlider").GetComponent<Slider> ().value);
 		Run ("slide 0.4");
 		Assert.Equal (0.4f, AudioListener.volume);
@@ -184,13 +184,13 @@ public class MenuTests : Player {
 	[Fact]
 	public void RatePromptShowsAtStartWhenTheCounterIsThreeUnlessTurnedOff () {
 		GameData.SetRateTime (3);
-		Restart ();
+		Host.Start ();
 		Assert.True (Shown ("mRatePopup"));
 		Assert.Equal (0, GameData.GetRateTime ());
 		Run ("click RateUsHandler.CloseRateUsPopUp");
 		GameData.SetRateTime (3);
 		PlayerPrefs.SetString ("ShowRate", "No");
-		Restart ();
+		Host.Start ();
 		Assert.False (Shown ("mRatePopup"));
 	}
 

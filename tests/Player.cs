@@ -23,15 +23,7 @@ public abstract class Player {
 		GameMenu.mSelectedMenuScene = "Splash";
 		Time.timeScale = 1;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		Restart ();
-	}
-
-	/// <summary>
-	/// Starts the game again and lets it run its first tenth of a second.
-	/// </summary>
-	protected static void Restart () {
 		Host.Start ();
-		Run ("wait 0.1");
 	}
 
 	/// <summary>
