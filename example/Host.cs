@@ -81,7 +81,7 @@ public static class Host {
 				Application.internetReachability = words [1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 				break;
 			case "show":
-				foreach (var go in words.Length > 1 ? new[] { Engine.Find (words [1]) } : Engine.Objects.Where (g => g.transform.parent == null)) {
+				foreach (var go in words.Length > 1 ? new[] { Engine.Find (words [1]) ?? throw new ArgumentException ("no object " + words [1]) } : Engine.Objects.Where (g => g.transform.parent == null)) {
 					Show (go, 0);
 				}
 				break;
