@@ -131,8 +131,10 @@ namespace UnityEngine
 		/// <summary>
 		/// Awake once, then OnEnable, for each live script in turn; nothing while a scene is being built.
 		/// </summary>
-		internal static void Wake (IEnumerable<GameObject> objects) {
-			foreach (var mb in objects.SelectMany (g => g.mComponents.OfType<MonoBehaviour> ()).ToList ()) {
+		internal static void Wake (IEnumerable<GameObject> objects) => Wake (objects.SelectMany (g => g.mComponents.OfType<MonoBehaviour> ()).ToList ());
+
+		internal static void Wake (List<MonoBehaviour> scripts) {
+			foreach (var mb in scripts) {
 				if (mBuilding || mb.gameObject.mAsset || !Live (mb)) {
 					continue;
 				}
@@ -306,8 +308,8 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance (type);
 			c.gameObject = this;
 			mComponents.Add (c);
-			if (Engine.mObjects.Contains (this)) {
-				Engine.Wake (new[] { this });
+			if (c is MonoBehaviour mb && Engine.mObjects.Contains (this)) {
+				Engine.Wake (new List<MonoBehaviour> { mb });
 			}
 			return c;
 		}
@@ -386,7 +388,8 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Fetches its URL with HttpClient, which follows the http_proxy setting.
+	/// Fetches its URL with HttpClient, which follows the http_proxy setting; a coroutine that waits on
+	/// it waits for the answer, up to 10 s.
 	/// </summary>
 	public class WWW : IDisposable
 	{

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class GameTests : Player {
-	static Text Label (string name) => Find (name).GetComponent<Text> ();
 	static GameObject Vehicle => LevelManager.Agent.mPlayer;
 	static bool CanControl => Vehicle.GetComponent<RCC_CarControllerV3> ().canControl;
 

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests : Player {
-	static Text Label (string name) => Find (name).GetComponent<Text> ();
 
 	[Fact]
 	public void FirstStartShowsTheSplashLinesASecondEachThenSlidesTheMenuIn () {
@@ -187,7 +186,6 @@ public class MenuTests : Player {
 		Host.Start ();
 		Assert.True (Shown ("mRatePopup"));
 		Assert.Equal (0, GameData.GetRateTime ());
-		Run ("click RateUsHandler.CloseRateUsPopUp");
 		GameData.SetRateTime (3);
 		PlayerPrefs.SetString ("ShowRate", "No");
 		Host.Start ();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -38,6 +39,8 @@ public abstract class Player {
 	}
 
 	protected static GameObject Find (string name) => Engine.Find (name);
+
+	protected static Text Label (string name) => Find (name).GetComponent<Text> ();
 
 	protected static bool Shown (string name) => Find (name).transform.localScale == new Vector3 (1, 1, 1);
 }
