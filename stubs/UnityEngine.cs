@@ -68,7 +68,7 @@ namespace UnityEngine
 		public static void Touch (GameObject a, GameObject b) {
 			Collider ca = a.GetComponent<Collider> (), cb = b.GetComponent<Collider> ();
 			foreach (var (self, other, collider) in new[] { (a, b, cb), (b, a, ca) }) {
-				foreach (var mb in self.mComponents.OfType<MonoBehaviour> ().ToList ()) {
+				foreach (var mb in Scripts (new[] { self })) {
 					if (ca.isTrigger || cb.isTrigger) {
 						Send (mb, "OnTriggerEnter", collider);
 					} else {
@@ -84,7 +84,7 @@ namespace UnityEngine
 		public static void Frame () {
 			Time.deltaTime = mFrameTime * Time.timeScale;
 			mTime += Time.deltaTime;
-			var scripts = mObjects.SelectMany (g => g.mComponents.OfType<MonoBehaviour> ()).ToList ();
+			var scripts = Scripts (mObjects);
 			foreach (var mb in scripts.Where (mb => !mb.mStarted)) {
 				if (Live (mb)) {
 					mb.mStarted = true;
@@ -128,10 +128,12 @@ namespace UnityEngine
 		#region Internal Methods
 		internal static bool Live (MonoBehaviour mb) => !mb.mDestroyed && mb.gameObject.activeInHierarchy;
 
+		static List<MonoBehaviour> Scripts (IEnumerable<GameObject> objects) => objects.SelectMany (g => g.mComponents.OfType<MonoBehaviour> ()).ToList ();
+
 		/// <summary>
 		/// Awake once, then OnEnable, for each live script in turn; nothing while a scene is being built.
 		/// </summary>
-		internal static void Wake (IEnumerable<GameObject> objects) => Wake (objects.SelectMany (g => g.mComponents.OfType<MonoBehaviour> ()).ToList ());
+		internal static void Wake (IEnumerable<GameObject> objects) => Wake (Scripts (objects));
 
 		internal static void Wake (List<MonoBehaviour> scripts) {
 			foreach (var mb in scripts) {
@@ -203,7 +205,7 @@ namespace UnityEngine
 			mBuilding = true;
 			mScenes [mActiveScene].build ();
 			mBuilding = false;
-			Wake (mObjects.ToList ());
+			Wake (mObjects);
 			if (mLoading != null) {
 				mLoading.isDone = true;
 				mLoading = null;
