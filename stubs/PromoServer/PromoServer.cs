@@ -45,8 +45,9 @@ public static class PromoServer {
 			while (!string.IsNullOrEmpty (reader.ReadLine ())) {
 			}
 			string file = Path.Combine (mFolder, new Uri (new Uri ("http://localhost"), target).AbsolutePath.TrimStart ('/'));
-			byte[] body = File.Exists (file) ? File.ReadAllBytes (file) : Encoding.ASCII.GetBytes ("Not found");
-			string status = File.Exists (file) ? "200 OK" : "404 Not Found";
+			bool found = File.Exists (file);
+			byte[] body = found ? File.ReadAllBytes (file) : Encoding.ASCII.GetBytes ("Not found");
+			string status = found ? "200 OK" : "404 Not Found";
 			stream.Write (Encoding.ASCII.GetBytes ("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
 			stream.Write (body);
 		}
