@@ -419,7 +419,7 @@ namespace UnityEngine
 	/// </summary>
 	public static class PlayerPrefs
 	{
-		static string mPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData), "OffroadRacing", "PlayerPrefs.txt");
+		static string mPath = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "OffroadRacing", "PlayerPrefs.txt");
 		static Dictionary<string, string> mValues;
 
 		public static string path { get => mPath; set { mPath = value; mValues = null; } }
@@ -548,6 +548,7 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public override string ToString () => string.Format (CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", r, g, b);
 	}
 
 	public static class Mathf
