@@ -116,12 +116,11 @@ public static class Host {
 		line.Append (go.activeSelf ? "" : " inactive");
 		line.Append (t.localScale == new Vector3 (1, 1, 1) ? "" : " scale " + t.localScale);
 		line.Append (t.localPosition == new Vector3 () ? "" : " position " + t.localPosition);
-		line.Append (go.GetComponent<Text> () is Text text ? " text \"" + text.text + "\"" : "");
+		line.Append (go.GetComponent<Text> () is Text text ? " text \"" + text.text + "\" color " + text.color : "");
 		line.Append (go.GetComponent<Image> () is Image image ? " fill " + image.fillAmount.ToString (CultureInfo.InvariantCulture) : "");
 		line.Append (go.GetComponent<RawImage> () is RawImage raw ? " texture " + raw.texture : "");
 		line.Append (go.GetComponent<Slider> () is Slider slider ? " value " + slider.value.ToString (CultureInfo.InvariantCulture) : "");
 		line.Append (go.GetComponent<AudioManager> () != null ? " volume " + AudioListener.volume.ToString (CultureInfo.InvariantCulture) : "");
-		line.Append (go.GetComponent<Text> () is Text label ? " color " + label.color : "");
 		line.Append (go.GetComponent<RCC_CarControllerV3> () is RCC_CarControllerV3 car ? " canControl " + (car.canControl ? "true" : "false") : "");
 		Engine.mOut.WriteLine (line);
 		for (int i = 0; i < t.childCount; i++) {
