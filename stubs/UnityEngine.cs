@@ -25,7 +25,7 @@ namespace UnityEngine
 		internal static double mTime;
 		internal static HashSet<KeyCode> mKeys = new HashSet<KeyCode> ();
 		static bool mBuilding;
-		static List<(MonoBehaviour owner, string method, double time)> mInvokes = new List<(MonoBehaviour, string, double)> ();
+		internal static List<(MonoBehaviour owner, string method, double time)> mInvokes = new List<(MonoBehaviour, string, double)> ();
 		internal static List<Coroutine> mCoroutines = new List<Coroutine> ();
 		#endregion
 
@@ -365,6 +365,8 @@ namespace UnityEngine
 		internal bool mAwoken, mStarted;
 
 		public void Invoke (string methodName, float time) => Engine.Invoke (this, methodName, time);
+		public void CancelInvoke (string methodName) => Engine.mInvokes.RemoveAll (i => i.owner == this && i.method == methodName);
+		public bool IsInvoking (string methodName) => Engine.mInvokes.Exists (i => i.owner == this && i.method == methodName);
 		public Coroutine StartCoroutine (IEnumerator routine) => Engine.StartCoroutine (this, routine);
 		public void StopCoroutine (IEnumerator routine) => Engine.mCoroutines.RemoveAll (c => c.mRoutine == routine);
 		public static void print (object message) => Engine.mOut.WriteLine (message);
