@@ -24,6 +24,7 @@ public class PauseHandler : MonoBehaviour {
 	}
 
 	public void OnResume() {
+		CancelInvoke ("OnPause");
 		Time.timeScale = 1;
 		ClosePopup ();
 	}

@@ -123,6 +123,8 @@ public class GameTests : Player {
 		Run ("click PauseHandler.OnResume", "wait 1");
 		Assert.False (Shown ("mPausePopup"));
 		Assert.True (GameProgress.Agent.mCurrentTimer > stopped + 0.9f);
+		Run ("click PauseHandler.showPopup", "click PauseHandler.OnResume", "wait 0.5");
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
