@@ -14,10 +14,10 @@ public class CarCrash : MonoBehaviour {
 			if (PlayerCollisions.mInstance.mReachedCheckpoint) {
 				// Skips scheduling another save-me while the popup is already up, so repeated
 				// contacts do not queue extra popups.
-				if (!SaveMeHandler.mInstance.isActive) {
+				if (!SaveMeHandler.mInstance.isActive && !IsInvoking ("SetSavaMe")) {
 					Invoke ("SetSavaMe", 2.0f);
 				}
-			} else {
+			} else if (!IsInvoking ("SetLevelFailed")) {
 				Invoke ("SetLevelFailed", 3.0f);
 			}
 			// The timer stops at once, while the popup follows after the Invoke delay.

@@ -20,10 +20,10 @@ public class PlayerCollisions : MonoBehaviour {
 			LevelManager.Agent.EnableParticles (true);
 			LevelManager.Agent.CanControlVehicle (false);
 			if (mReachedCheckpoint) {
-				if (!SaveMeHandler.mInstance.isActive) {
+				if (!SaveMeHandler.mInstance.isActive && !IsInvoking ("SetSavaMe")) {
 					Invoke ("SetSavaMe", 2.0f);
 				}
-			} else {
+			} else if (!IsInvoking ("SetLevelFailed")) {
 				Invoke ("SetLevelFailed", 3.0f);
 			}
 			GameProgress.Agent.isTimerON = false;
@@ -49,10 +49,10 @@ public class PlayerCollisions : MonoBehaviour {
 			LevelManager.Agent.EnableParticles (true);
 			LevelManager.Agent.CanControlVehicle (false);
 			if (mReachedCheckpoint) {
-				if (!SaveMeHandler.mInstance.isActive) {
+				if (!SaveMeHandler.mInstance.isActive && !IsInvoking ("SetSavaMe")) {
 					Invoke ("SetSavaMe", 2.0f);
 				}
-			} else {
+			} else if (!IsInvoking ("SetLevelFailed")) {
 				Invoke ("SetLevelFailed", 3.0f);
 			}
 			GameProgress.Agent.isTimerON = false;

@@ -91,6 +91,9 @@ public class GameTests : Player {
 		Assert.Contains ("Advertisement: rewardedVideo video shown", Run ("click SaveMeHandler.WatchVideo"));
 		Assert.True (CanControl);
 		Assert.False (Shown ("mSavemePopup"));
+		PlayerPrefs.SetString ("UnlimitedRespawn", "true");
+		Run ("wait 3", "touch Obstacle", "wait 1", "touch Obstacle", "wait 3");
+		Assert.Equal (3, SaveMeHandler.mInstance.SaveMeTimes);
 	}
 
 	[Fact]
