@@ -184,8 +184,6 @@ public class GameProgress : MonoBehaviour {
 	}
 
 	void DisplayTimer() {
-		int minutes = (int)(mCurrentTimer / 60);
-		int seconds = (int)(mCurrentTimer % 60);
 		mTimerText.text = string.Format("{0:00}:{1:00}", Mathf.Floor(mCurrentTimer / 60), Mathf.Floor(mCurrentTimer % 60));
 	}
 	#endregion
