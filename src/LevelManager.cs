@@ -21,8 +21,7 @@ public class LevelManager : MonoBehaviour {
 	void Start () {
 		Agent = this;
 		GameData.SetMissionAttempts(GameData.GetMissionAttempts() + 1);
-		int achievanceToSet =  GameData.GetMissionAttempts();
-		GameServicesManager.mInstance.OnReportProgressToAchievements (GameServicesManager.mInstance.Leaderboard_MissionAttempts, achievanceToSet);
+		GameServicesManager.mInstance.OnReportProgressToAchievements (GameServicesManager.mInstance.Leaderboard_MissionAttempts, GameData.GetMissionAttempts ());
 		currentLevel = GameData.GetCurrentLevel ();
 		// Tutorial overlays are indexed by control mode, so one is needed per mode.
 		if (currentLevel == 0) {
