@@ -42,7 +42,7 @@ public class LevelManager : MonoBehaviour {
 		int mSelectedPlayer = GameData.GetCurrentVehicle ();
 		// Level index selects both the stage and the spawn point, so these arrays must line up by
 		// level.
-		mPlayer = Instantiate (mPlayers [mSelectedPlayer], mInstantiatePositions[currentLevel].transform.position, Quaternion.identity)as GameObject;
+		mPlayer = Instantiate (mPlayers [mSelectedPlayer], mInstantiatePositions[currentLevel].transform.position, Quaternion.identity);
 		mPlayer.transform.rotation = mInstantiatePositions [currentLevel].transform.rotation;
 		RCC_Camera.mInstance.SetPlayerCar (mPlayer);
 

@@ -122,7 +122,7 @@ public class PlayerSelectionHandler : MonoBehaviour {
 		GameData.SetCurrentVehicle(mVehicleIndex);
 		// The preview copies the anchor's position, rotation and scale, so the anchor sets how the
 		// model is framed.
-		mInstantiatedVehicle = Instantiate(mVehicles[mVehicleIndex],mVehicleInstantiatePoint.transform.position, Quaternion.identity) as GameObject;
+		mInstantiatedVehicle = Instantiate(mVehicles[mVehicleIndex],mVehicleInstantiatePoint.transform.position, Quaternion.identity);
 		mInstantiatedVehicle.transform.rotation = mVehicleInstantiatePoint.transform.rotation;
 		mInstantiatedVehicle.transform.localScale = mVehicleInstantiatePoint.transform.localScale;
 	}
