@@ -38,9 +38,8 @@ public class XMLParsingURL : MonoBehaviour
             {
                 xmlDoc.Load(reader);
             }
-            XmlElement documentElement = xmlDoc.DocumentElement;
 
-            nodes = documentElement.SelectNodes("/AndroidGames/HillDashRacing");
+            nodes = xmlDoc.DocumentElement.SelectNodes("/AndroidGames/HillDashRacing");
             /*    FOR ENTRANCE AD    */
             if (Entrance_AD_Image && nodes[0]["EntranceAd"].InnerText.Trim().Equals("YES"))
             {
