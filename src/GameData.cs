@@ -62,9 +62,9 @@ public class GameData : MonoBehaviour
 	{
 		return PlayerPrefs.GetInt ("OverallDiamonds", 0);
 	}
-	public static void SetOverallDiamonds(int totalCoins)
+	public static void SetOverallDiamonds(int totalDiamonds)
 	{
-		PlayerPrefs.SetInt ("OverallDiamonds", totalCoins);
+		PlayerPrefs.SetInt ("OverallDiamonds", totalDiamonds);
 	}
 	// Getter or Setter functions for OverAll Skulls using PlayerPrefs
 	public static void SetOverallSkulls(int mStars)
@@ -80,18 +80,18 @@ public class GameData : MonoBehaviour
 	{
 		return PlayerPrefs.GetInt ("LevelCompleteTimes");
 	}
-	public static void SetMissionFinishes(int totalEnergy)
+	public static void SetMissionFinishes(int totalFinishes)
 	{
-		PlayerPrefs.SetInt ("LevelCompleteTimes", totalEnergy);
+		PlayerPrefs.SetInt ("LevelCompleteTimes", totalFinishes);
 	}
 	// Getter or Setter functions for Mission Fails using PlayerPrefs
 	public static int GetMissionFails()
 	{
 		return PlayerPrefs.GetInt ("LevelFailTimes");
 	}
-	public static void SetMissionFails(int totalEnergy)
+	public static void SetMissionFails(int totalFails)
 	{
-		PlayerPrefs.SetInt ("LevelFailTimes", totalEnergy);
+		PlayerPrefs.SetInt ("LevelFailTimes", totalFails);
 	}
 	// Getter or Setter functions for Mission Attempts using PlayerPrefs
 	public static void SetMissionAttempts(int attempedTime)
