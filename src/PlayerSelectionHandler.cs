@@ -146,11 +146,11 @@ public class PlayerSelectionHandler : MonoBehaviour {
 		mVehicleSpecificationValues[3].GetComponent<Image>().fillAmount = 0;
 		StartCoroutine(FillSpecification(player));
 	}
-	IEnumerator FillSpecification(int thisplayerSpecification){
-		mVehicleSpecificationValues[0].GetComponent<Image>().fillAmount = Specification_SpeedValues[thisplayerSpecification];
-		mVehicleSpecificationValues[1].GetComponent<Image>().fillAmount = Specification_GripValues[thisplayerSpecification];
-		mVehicleSpecificationValues[2].GetComponent<Image>().fillAmount = Specification_StabilityValues[thisplayerSpecification];
-		mVehicleSpecificationValues[3].GetComponent<Image>().fillAmount = Specification_TiltValues[thisplayerSpecification];
+	IEnumerator FillSpecification(int player){
+		mVehicleSpecificationValues[0].GetComponent<Image>().fillAmount = Specification_SpeedValues[player];
+		mVehicleSpecificationValues[1].GetComponent<Image>().fillAmount = Specification_GripValues[player];
+		mVehicleSpecificationValues[2].GetComponent<Image>().fillAmount = Specification_StabilityValues[player];
+		mVehicleSpecificationValues[3].GetComponent<Image>().fillAmount = Specification_TiltValues[player];
 		yield break;	
 	}
 
